@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace CompoundDatabaseClassLibrary
+{
+    public class CompoundTypeDataSet : DataSet
+    {
+        public CompoundTypeDataSet()
+            : base("CompoundTypes", "CompoundTypeID")
+        {
+        }
+
+        public CompoundTypeDataSet(List<int> ids)
+            : this()
+        {
+            Filter("CompoundTypeID", ids);
+        }
+    }
+}
