@@ -1,0 +1,7 @@
+namespace ExporterClassLibrary
+{
+    public interface IExportable
+    {
+        bool ExportToFile(string sOutputFileName);
+    }
+}
