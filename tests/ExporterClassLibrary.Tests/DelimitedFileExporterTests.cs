@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.IO;
+using CompoundDatabaseClassLibrary;
+using Xunit;
+
+namespace ExporterClassLibrary.Tests
+{
+    public class DelimitedFileExporterTests : TestDatabase
+    {
+        private IonModeDataset ionModes;
+
+        public DelimitedFileExporterTests()
+        {
+            ionModes = new IonModeDataset();
+            ionModes.FillFromDB(db);
+        }
+
+        private string[] Export(DelimitedFileExporter exporter)
+        {
+            string fileName = Path.Combine(folder, "out.csv");
+            Assert.True(exporter.ExportToFile(fileName));
+            return File.ReadAllLines(fileName);
+        }
+
+        private AnalysisDelimitedFileExporter AnalysisExporter(DelimitedFileExporter.EXPORT_MODE exportMode)
+        {
+            return new AnalysisDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None, exportMode, 1);
+        }
+
+        [Fact]
+        public void AnalysisCompoundsOnlyGivesOneLinePerCompound()
+        {
+            string[] lines = Export(AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY));
+
+            Assert.Equal(new string[] {
+                "name,formula,mass,cas,info,structure,groupname",
+                "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,",
+                "Mecoprop,C10H11ClO3,214.64,93-65-2,," }, lines);
+        }
+
+        [Fact]
+        public void AnalysisMRMWithRTGivesTheTransitionsOfTheAnalysisMethod()
+        {
+            string[] lines = Export(AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_AND_IONDETAILS_MRM_RT));
+
+            // Quantitation detail 3 (RT 2.5, method 2) is left out.
+            Assert.Equal(new string[] {
+                "name,formula,mass,cas,info,structure,groupname,ionmode,precursor,product,cv,ce,rt,compoundtype",
+                "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,,,ES+,216.1,174.1,30,18,3.42,,",
+                "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,,,ES+,216.1,104.1,30,25,3.42,," }, lines);
+        }
+
+        [Fact]
+        public void AnalysisSIRTabDelimitedQuotesAValueHoldingAComma()
+        {
+            Execute("UPDATE Compounds SET Info = 'herbicide, phenoxy' WHERE CompoundID = 2");
+            AnalysisDelimitedFileExporter exporter = AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_AND_IONDETAILS_SIR);
+            exporter.DelimChar = "\t";
+
+            string[] lines = Export(exporter);
+
+            Assert.Equal(new string[] {
+                "name\tformula\tmass\tcas\tinfo\tstructure\tgroupname\tionmode\ttrace\tcv",
+                "Mecoprop\tC10H11ClO3\t214.64\t93-65-2\t\"herbicide, phenoxy\"\t\t\tES-\t213.1\t20\t" }, lines);
+        }
+
+        [Fact]
+        public void CompoundExportGivesTheGivenCompounds()
+        {
+            List<int> compoundIDs = new List<int>(new int[] { 3, 1 });
+            string[] lines = Export(new CompoundDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None, DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY, compoundIDs));
+
+            Assert.Equal(new string[] {
+                "name,formula,mass,cas,info,structure,groupname",
+                "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,",
+                "Caffeine,C8H10N4O2,194.19,58-08-2,," }, lines);
+
+            lines = Export(new CompoundDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None, DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY, new List<int>()));
+
+            Assert.Equal(new string[] { "name,formula,mass,cas,info,structure,groupname" }, lines);
+        }
+
+        [Fact]
+        public void UnwritableFileGivesFalse()
+        {
+            AssertUnwritable(AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY));
+        }
+    }
+}
