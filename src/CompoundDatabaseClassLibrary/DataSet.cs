@@ -22,7 +22,7 @@ namespace CompoundDatabaseClassLibrary
 
         protected void Filter(string column, List<int> ids)
         {
-            condition = column + " IN (" + String.Join(", ", ids) + ")";
+            Filter(column, String.Join(", ", ids));
         }
 
         protected void Filter(string column, string selectIDs)
