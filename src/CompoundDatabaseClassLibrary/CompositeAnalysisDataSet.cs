@@ -1,26 +1,30 @@
+using System;
+using System.Collections.Generic;
+
 namespace CompoundDatabaseClassLibrary
 {
-    // One row for each acquisition detail and quantitation detail of the analysis's
-    // ion details of one kind, joined with its compound, in CompoundsInAnalysis order.
+    // One row for each acquisition detail and quantitation detail of the analyses'
+    // ion details of one kind, joined with its compound and analysis, in CompoundsInAnalysis order.
     public abstract class CompositeAnalysisDataSet : DataSet
     {
         private string select;
 
-        protected CompositeAnalysisDataSet(int analysisID, string acquisitionTable, string typeCondition, string productMass, string ce)
+        protected CompositeAnalysisDataSet(List<int> analysisIDs, string acquisitionTable, string typeCondition, string productMass, string ce)
             : base(null, null)
         {
             select = "SELECT c.Name AS Compound_Name, c.Formula AS Compound_Formula, c.Mass AS Compound_Mass, c.CAS AS Compound_CAS,"
                 + " c.Info AS Compound_Info, c.Structure AS Compound_Structure, i.IonModeID AS IonDetailsID_IonModeID,"
                 + " a.ParentMass AS AcquisitionDetails_ParentMass, " + productMass + " AS AcquisitionDetails_ProductMass,"
                 + " a.CV AS AcquisitionDetails_CV, " + ce + " AS AcquisitionDetails_CE,"
-                + " q.RT AS QuantitationDetails_RT, q.MethodID AS QuantitationDetails_MethodID"
+                + " q.RT AS QuantitationDetails_RT, q.MethodID AS QuantitationDetails_MethodID, an.MethodID AS Analyses_MethodID"
                 + " FROM CompoundsInAnalysis ca"
+                + " JOIN Analyses an ON an.AnalysisID = ca.AnalysisID"
                 + " JOIN IonDetails i ON i.IonDetailsID = ca.IonDetailsID"
                 + " JOIN Compounds c ON c.CompoundID = i.CompoundID"
                 + " JOIN " + acquisitionTable + " a ON a." + acquisitionTable + "ID IN (i.AcquisitionDetails1,"
                 + " i.AcquisitionDetails2, i.AcquisitionDetails3, i.AcquisitionDetails4, i.AcquisitionDetails5)"
                 + " JOIN QuantitationDetails q ON q.IonDetailsID = i.IonDetailsID"
-                + " WHERE ca.AnalysisID = " + analysisID + " AND " + typeCondition
+                + " WHERE ca.AnalysisID IN (" + String.Join(", ", analysisIDs) + ") AND " + typeCondition
                 + " ORDER BY ca.CompoundsInAnalysisID, a." + acquisitionTable + "ID, q.QuantitationDetailsID";
         }
 
@@ -37,8 +41,8 @@ namespace CompoundDatabaseClassLibrary
 
     public class CompositeAnalysisDataSetMRM : CompositeAnalysisDataSet
     {
-        public CompositeAnalysisDataSetMRM(int analysisID)
-            : base(analysisID, "MRMAcquisitionDetails", "(i.Type & 6) > 0", "a.ProductMass", "a.CE")
+        public CompositeAnalysisDataSetMRM(List<int> analysisIDs)
+            : base(analysisIDs, "MRMAcquisitionDetails", "(i.Type & 6) > 0", "a.ProductMass", "a.CE")
         {
         }
     }
@@ -46,8 +50,8 @@ namespace CompoundDatabaseClassLibrary
     // An ion detail with both MRM and SIR bits is MRM, as AnalysisXMLExporter reads it.
     public class CompositeAnalysisDataSetSIR : CompositeAnalysisDataSet
     {
-        public CompositeAnalysisDataSetSIR(int analysisID)
-            : base(analysisID, "SIRAcquisitionDetails", "(i.Type & 6) = 0 AND (i.Type & 9) > 0", "0", "0")
+        public CompositeAnalysisDataSetSIR(List<int> analysisIDs)
+            : base(analysisIDs, "SIRAcquisitionDetails", "(i.Type & 6) = 0 AND (i.Type & 9) > 0", "0", "0")
         {
         }
     }
@@ -67,5 +71,6 @@ namespace CompoundDatabaseClassLibrary
         public int AcquisitionDetails_CE { get { return GetInt("AcquisitionDetails_CE"); } }
         public double QuantitationDetails_RT { get { return GetDouble("QuantitationDetails_RT"); } }
         public int QuantitationDetails_MethodID { get { return GetInt("QuantitationDetails_MethodID"); } }
+        public int Analyses_MethodID { get { return GetInt("Analyses_MethodID"); } }
     }
 }

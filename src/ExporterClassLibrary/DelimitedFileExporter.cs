@@ -249,17 +249,17 @@ namespace ExporterClassLibrary
             CompositeAnalysisDataSet compIdDS = null;
             if (isMRM)
             {
-                compIdDS = new CompositeAnalysisDataSetMRM(ids.Analysis_IDs[0]);
+                compIdDS = new CompositeAnalysisDataSetMRM(ids.Analysis_IDs);
             }
             else
             {
-                compIdDS = new CompositeAnalysisDataSetSIR(ids.Analysis_IDs[0]);
+                compIdDS = new CompositeAnalysisDataSetSIR(ids.Analysis_IDs);
             }
             compIdDS.FillFromDB(sourceDB);
             foreach (KeyValuePair<int, DataRow> kvp in compIdDS.Dic)
             {
                 CompositeBaseDataRow compRow = kvp.Value as CompositeBaseDataRow;
-                if (compRow.QuantitationDetails_MethodID == ids.Method_IDs[0])
+                if (compRow.QuantitationDetails_MethodID == compRow.Analyses_MethodID)
                 {
                     ExportCompoundsAndIonModes(isMRM, useRT, compRow);
                 }

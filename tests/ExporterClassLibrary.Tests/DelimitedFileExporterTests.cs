@@ -48,6 +48,13 @@ namespace ExporterClassLibrary.Tests
                 "name,formula,mass,cas,info,structure,groupname,ionmode,precursor,product,cv,ce,rt,compoundtype",
                 "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,,,ES+,216.1,174.1,30,18,3.42,,",
                 "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,,,ES+,216.1,104.1,30,25,3.42,," }, lines);
+
+            // Each of several analyses gives its lines, with the RT of its own method.
+            lines = Export(new AnalysisDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None,
+                DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_AND_IONDETAILS_MRM_RT, new List<int>(new int[] { 1, 2 })));
+
+            Assert.Equal(4, lines.Length);
+            Assert.Equal("Caffeine,C8H10N4O2,194.19,58-08-2,,,,ES+,195.1,138.1,25,20,1.25,,", lines[3]);
         }
 
         [Fact]
