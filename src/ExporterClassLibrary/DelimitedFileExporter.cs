@@ -364,6 +364,7 @@ namespace ExporterClassLibrary
             catch (Exception e)
             {
                 Logger.LOGGER.HandleException(e);
+                throw;
             }
         }
 

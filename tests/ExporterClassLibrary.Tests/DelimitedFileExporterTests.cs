@@ -88,9 +88,12 @@ namespace ExporterClassLibrary.Tests
         }
 
         [Fact]
-        public void UnwritableFileGivesFalse()
+        public void UnwritableFileOrDatabaseErrorGivesFalse()
         {
             AssertUnwritable(AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY));
+
+            Execute("DROP TABLE CompoundsInAnalysis");
+            Assert.False(AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY).ExportToFile(Path.Combine(folder, "out.csv")));
         }
     }
 }
