@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using CompoundDatabaseClassLibrary;
 using ImporterClassLibrary;
@@ -222,12 +223,12 @@ namespace ExporterClassLibrary
             foreach (KeyValuePair<int, DataRow> dr in cmpDS.Dic)
             {
                 CompoundDataRow row = dr.Value as CompoundDataRow;
-                stream.Write(row.Name);
-                stream.Write(delimChar + row.Formula);
-                stream.Write(delimChar + row.Mass);
-                stream.Write(delimChar + row.CAS);
-                stream.Write(delimChar + row.Info);
-                stream.Write(delimChar + row.Structure);
+                stream.Write(Quote(row.Name));
+                stream.Write(delimChar + Quote(row.Formula));
+                stream.Write(delimChar + row.Mass.ToString(CultureInfo.InvariantCulture));
+                stream.Write(delimChar + Quote(row.CAS));
+                stream.Write(delimChar + Quote(row.Info));
+                stream.Write(delimChar + Quote(row.Structure));
                 stream.WriteLine();
             }
         }
@@ -298,9 +299,18 @@ namespace ExporterClassLibrary
             stream.WriteLine();
         }
 
+        private string Quote(string data)
+        {
+            if (data.Contains(",") || data.Contains(delimChar))
+            {
+                return "\"" + data + "\"";
+            }
+            return data;
+        }
+
         private void Output(string data)
         {
-            if (data.Contains(","))
+            if (data.Contains(",") || data.Contains(delimChar))
             {
                 stream.Write("\"" + data + "\"" + delimChar);
             }
@@ -317,12 +327,12 @@ namespace ExporterClassLibrary
 
         private void Output(double data)
         {
-            stream.Write(data.ToString() + delimChar);
+            stream.Write(data.ToString(CultureInfo.InvariantCulture) + delimChar);
         }
 
         private void Output(float data)
         {
-            stream.Write(data.ToString() + delimChar);
+            stream.Write(data.ToString(CultureInfo.InvariantCulture) + delimChar);
         }
 
         protected void Show(string sTxt)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using CompoundDatabaseClassLibrary;
 using Xunit;
@@ -18,6 +19,8 @@ namespace ExporterClassLibrary.Tests
         private string[] Export(DelimitedFileExporter exporter)
         {
             string fileName = Path.Combine(folder, "out.csv");
+            // Numbers are written with a point under a culture whose decimal separator is a comma too.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             Assert.True(exporter.ExportToFile(fileName));
             return File.ReadAllLines(fileName);
         }
@@ -58,9 +61,9 @@ namespace ExporterClassLibrary.Tests
         }
 
         [Fact]
-        public void AnalysisSIRTabDelimitedQuotesAValueHoldingAComma()
+        public void AnalysisSIRTabDelimitedQuotesAValueHoldingACommaOrATab()
         {
-            Execute("UPDATE Compounds SET Info = 'herbicide, phenoxy' WHERE CompoundID = 2");
+            Execute("UPDATE Compounds SET Name = 'Mecoprop' || char(9) || 'MCPP', Info = 'herbicide, phenoxy' WHERE CompoundID = 2");
             AnalysisDelimitedFileExporter exporter = AnalysisExporter(DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_AND_IONDETAILS_SIR);
             exporter.DelimChar = "\t";
 
@@ -68,19 +71,20 @@ namespace ExporterClassLibrary.Tests
 
             Assert.Equal(new string[] {
                 "name\tformula\tmass\tcas\tinfo\tstructure\tgroupname\tionmode\ttrace\tcv",
-                "Mecoprop\tC10H11ClO3\t214.64\t93-65-2\t\"herbicide, phenoxy\"\t\t\tES-\t213.1\t20\t" }, lines);
+                "\"Mecoprop\tMCPP\"\tC10H11ClO3\t214.64\t93-65-2\t\"herbicide, phenoxy\"\t\t\tES-\t213.1\t20\t" }, lines);
         }
 
         [Fact]
         public void CompoundExportGivesTheGivenCompounds()
         {
+            Execute("UPDATE Compounds SET Name = '1,3,7-Trimethylxanthine' WHERE CompoundID = 3");
             List<int> compoundIDs = new List<int>(new int[] { 3, 1 });
             string[] lines = Export(new CompoundDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None, DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY, compoundIDs));
 
             Assert.Equal(new string[] {
                 "name,formula,mass,cas,info,structure,groupname",
                 "Atrazine,C8H14ClN5,215.68,1912-24-9,herbicide,",
-                "Caffeine,C8H10N4O2,194.19,58-08-2,," }, lines);
+                "\"1,3,7-Trimethylxanthine\",C8H10N4O2,194.19,58-08-2,," }, lines);
 
             lines = Export(new CompoundDelimitedFileExporter(db, ionModes, CompoundDatabase.TransMode.None, DelimitedFileExporter.EXPORT_MODE.COMPOUNDS_ONLY, new List<int>()));
 
