@@ -310,14 +310,7 @@ namespace ExporterClassLibrary
 
         private void Output(string data)
         {
-            if (data.Contains(",") || data.Contains(delimChar))
-            {
-                stream.Write("\"" + data + "\"" + delimChar);
-            }
-            else
-            {
-                stream.Write(data + delimChar);
-            }
+            stream.Write(Quote(data) + delimChar);
         }
 
         private void Output(Int32 data)
