@@ -12,7 +12,7 @@ namespace ExporterClassLibrary
 
         protected override void ExportColumnChemistry()
         {
-            bool bExportAll = ((int)this.optionsMode & 16) > 0;
+            bool bExportAll = (this.optionsMode & CompoundDatabase.TransMode.ExportAllColumnData) > 0;
             ColumnChemistryDataset dataSet = new ColumnChemistryDataset(bExportAll);
             dataSet.FillFromDB(sourceDB);
             DumpDataSet(COLUMNCHEMISTRY_ELEMENT, dataSet);
@@ -20,7 +20,7 @@ namespace ExporterClassLibrary
 
         protected override void ExportColumnLength()
         {
-            bool bExportAll = ((int)this.optionsMode & 16) > 0;
+            bool bExportAll = (this.optionsMode & CompoundDatabase.TransMode.ExportAllColumnData) > 0;
             ColumnLengthDataset dataSet = new ColumnLengthDataset(bExportAll);
             dataSet.FillFromDB(sourceDB);
             DumpDataSet(COLUMNLENGTH_ELEMENT, dataSet);
@@ -28,7 +28,7 @@ namespace ExporterClassLibrary
 
         protected override void ExportColumnDiameter()
         {
-            bool bExportAll = ((int)this.optionsMode & 16) > 0;
+            bool bExportAll = (this.optionsMode & CompoundDatabase.TransMode.ExportAllColumnData) > 0;
             ColumnDiameterDataset dataSet = new ColumnDiameterDataset(bExportAll);
             dataSet.FillFromDB(sourceDB);
             DumpDataSet(COLUMNDIAMETER_ELEMENT, dataSet);
@@ -36,7 +36,7 @@ namespace ExporterClassLibrary
 
         protected override void ExportColumnParticle()
         {
-            bool bExportAll = ((int)this.optionsMode & 16) > 0;
+            bool bExportAll = (this.optionsMode & CompoundDatabase.TransMode.ExportAllColumnData) > 0;
             ColumnParticleDataset dataSet = new ColumnParticleDataset(bExportAll);
             dataSet.FillFromDB(sourceDB);
             DumpDataSet(COLUMNPARTICLE_ELEMENT, dataSet);
@@ -51,7 +51,7 @@ namespace ExporterClassLibrary
 
         protected override void ExportColumnTable()
         {
-            bool bExportAll = ((int)this.optionsMode & 16) > 0;
+            bool bExportAll = (this.optionsMode & CompoundDatabase.TransMode.ExportAllColumnData) > 0;
             ColumnDataset dataSet = new ColumnDataset(bExportAll);
             dataSet.FillFromDB(sourceDB);
             DumpDataSet(COLUMN_ELEMENT, dataSet);
