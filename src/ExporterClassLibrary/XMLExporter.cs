@@ -236,7 +236,7 @@ namespace ExporterClassLibrary
 
 				foreach ( KeyValuePair<int, DataRow> kvPair in dataSet.Dic )
 				{
-					DataRow dataRow = (DataRow)kvPair.Value;
+					DataRow dataRow = kvPair.Value;
 
 					if ( bFirst )
 					{
@@ -452,7 +452,7 @@ namespace ExporterClassLibrary
 			}
 
 			columnChemistryDS = new ColumnChemistryDataset( ids.ColumnChemistry_IDs );
-			columnChemistryDS.FillFromDB( this.sourceDB ); ;
+			columnChemistryDS.FillFromDB( this.sourceDB );
 			columnLengthDS = new ColumnLengthDataset( ids.ColumnLength_IDs );
 			columnLengthDS.FillFromDB( this.sourceDB );
 			columnDiameterDS = new ColumnDiameterDataset( ids.ColumnDiameter_IDs );
