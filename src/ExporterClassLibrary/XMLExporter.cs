@@ -499,7 +499,7 @@ namespace ExporterClassLibrary
 			quanIonDetailsDS.FillFromDB( this.sourceDB );
 		}
 
-		private void EvaluateQuantitationTablesIDs2()
+		private void EvaluateQuantitationTablesIDsWithInternalStandards()
 		{
 			quantitationDetailsDS = new QuantitationDetailsDataSet();
 			quantitationDetailsDS.IonDetailIDs = ids.IonDetails_IDs;
