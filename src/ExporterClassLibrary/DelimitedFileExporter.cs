@@ -109,7 +109,7 @@ namespace ExporterClassLibrary
         };
 
         public string DelimChar { set { delimChar = value; } }
-        protected CompoundDatabaseClassLibrary.CompoundDatabase sourceDB = null;
+        protected CompoundDatabase sourceDB = null;
         protected CompoundDatabase.TransMode transMode;
         protected StreamWriter stream = null;
         protected string delimChar = ",";
